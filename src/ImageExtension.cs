@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Quest.Toad.Settings;
 using Quest.Toad.Plugin;
-using Quest.Toad.Localization;
 using Quest.Toad.Controls;
 using Quest.ServerDiscovery.UI.Properties;
 

@@ -10,11 +10,10 @@ using Quest.ServerDiscovery.UI;
 using Quest.Toad.Plugin;
 using Quest.ServerDiscovery.Engine;
 using Quest.ServerDiscovery.UI.Wizard;
-using Quest.ServerDiscovery.UI.BarItems;
 using DevExpress.XtraBars;
 using Quest.Toad.Controls;
-using Quest.Toad.Msg;
 using Quest.ServerDiscovery.Engine.Configuration;
+using Quest.Toad.ToadServerDiscovery.Properties;
 
 namespace Quest.Toad.ToadServerDiscovery
 {
@@ -200,6 +199,7 @@ namespace Quest.Toad.ToadServerDiscovery
         public override bool IsModified
         {
             get { return m_ctl.CurrentDocumentChanged; }
+            set { m_ctl.CurrentDocumentChanged = value; }
         }
    
         public override Toad.Db.IConnection Connection

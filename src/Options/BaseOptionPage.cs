@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Quest.Toad.Settings;
 using Quest.Toad.Controls;
-using Quest.Toad.Msg;
 
 /// <summary>
 /// Base options control page

@@ -55,5 +55,27 @@ namespace Quest.Toad.ToadServerDiscovery.Properties
                 resourceCulture = value;
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Modified document.
+        /// </summary>
+        internal static string ModifiedFile
+        {
+            get
+            {
+                return ResourceManager.GetString("ModifiedFile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to save the changes to {0}?.
+        /// </summary>
+        internal static string SaveChangesTo
+        {
+            get
+            {
+                return ResourceManager.GetString("SaveChangesTo", resourceCulture);
+            }
+        }
     }
 }
