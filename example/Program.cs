@@ -51,7 +51,6 @@ internal class HostWindow : Form
         Controls.Add(menu);
         Controls.Add(statusBar);
         MainMenuStrip = menu;
-        MdiChildActivate += delegate { PublishBarItems(); };
         Application.Idle += delegate { UpdateCommands(); };
     }
 
@@ -80,6 +79,8 @@ internal class HostWindow : Form
     private void UpdateCommands()
     {
         DocumentForm document = Document;
+        if (document as IBarPublisher != publisher)
+            PublishBarItems();
         foreach (BarButtonItem button in buttons)
         {
             if (document is IBarPublisher)
@@ -93,7 +94,8 @@ internal class HostWindow : Form
         fileMenu["Save As"].Enabled = files && document.CanSaveFileAs;
         fileMenu["Print"].Enabled = fileMenu["Print Preview"].Enabled = document != null && document.CanPrint;
         fileMenu["Close"].Enabled = document != null;
-        Text = document == null ? "Plug-in host" : document.DocumentTitle() + " - Plug-in host";
+        foreach (DocumentForm child in MdiChildren.OfType<DocumentForm>())
+            child.Text = child.DocumentTitle();
     }
 
     private void PublishBarItems()

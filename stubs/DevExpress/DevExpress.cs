@@ -176,10 +176,16 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>
-    /// A label that can draw a line across itself.
+    /// A label that sizes itself to its text unless AutoSizeMode is None, and can draw a line
+    /// across itself.
     /// </summary>
     public class LabelControl : Label
     {
+        public LabelControl()
+        {
+            AutoSize = true;
+        }
+
         public bool LineVisible { get; set; }
 
         public LineLocation LineLocation { get; set; }

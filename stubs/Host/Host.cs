@@ -122,6 +122,8 @@ namespace Quest.Toad.Gui
         {
             DocumentForm document = (DocumentForm)Activator.CreateInstance(entry.DocumentType);
             document.MdiParent = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.IsMdiContainer);
+            if (document.MdiParent != null)
+                document.WindowState = FormWindowState.Maximized;
             document.Show();
             return document;
         }

@@ -123,7 +123,7 @@ namespace Quest.ServerDiscovery.UI
 
         public void DoPrintPreview()
         {
-            using (PrintPreviewDialog dialog = new PrintPreviewDialog { Document = CreatePrintDocument() })
+            using (PrintPreviewDialog dialog = new PrintPreviewDialog { Document = CreatePrintDocument(), Size = new Size(800, 600) })
                 dialog.ShowDialog(this);
         }
 
