@@ -93,6 +93,18 @@ namespace Quest.Toad.ToadServerDiscovery.Tests
         }
 
         [Fact]
+        public void SettingsWrittenByOnePageAreReadByTheOthers()
+        {
+            UI.NewFolder();
+            OptionsDiscoveryPage discovery = new OptionsDiscoveryPage();
+            UI.Find<NumericUpDown>(discovery, "pingTimeoutBox").Value = 2000;
+            discovery.SaveConfig();
+            Reopen<LoginsOptionsPage>().SaveConfig();
+            Reopen<GeneralOptionsPage>().SaveConfig();
+            Assert.Equal("60 True 2000 False", Values(Reopen<OptionsDiscoveryPage>()));
+        }
+
+        [Fact]
         public void EachPageHasItsHelpTopic()
         {
             UI.NewFolder();
