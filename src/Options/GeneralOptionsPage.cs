@@ -13,7 +13,7 @@ using System.Windows.Forms;
 public class GeneralOptionsPage : BaseOptionPage, IConfigControl
 {
 	private System.ComponentModel.IContainer components;
-	private DevExpress.XtraEditors.CheckEdit ceConnectOnStartup;
+	private DevExpress.XtraEditors.CheckEdit ceShowWizardOnStartup;
 	private DevExpress.XtraEditors.CheckEdit ceShowStartWizardPage;
 	private DevExpress.XtraEditors.CheckEdit ceShowFinishWizardPage;
 	private DevExpress.XtraEditors.CheckEdit ceDontRemoveMissingServersFromBaseline;
@@ -29,9 +29,7 @@ public class GeneralOptionsPage : BaseOptionPage, IConfigControl
 		// Points the discovery options at the plugin's application data folder before Instance is
 		// first read below.
 		Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.SetDiscoveryUserFolder(Toad.Plugin.Plugin.ApplicationDataDirectory);
-		// The box named ConnectOnStartup holds ShowWizardOnStartup; SaveConfig and RestoreDefault
-		// use the same pairing.
-		this.ceConnectOnStartup.Checked = Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.ShowWizardOnStartup;
+		this.ceShowWizardOnStartup.Checked = Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.ShowWizardOnStartup;
 		this.ceShowFinishWizardPage.Checked = Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.ShowFinishWizardPage;
 		this.ceShowStartWizardPage.Checked = Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.ShowWelcomeWizardPage;
 		this.ceDontRemoveMissingServersFromBaseline.Checked = Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.DontRemoveMissingServersFromBaseline;
@@ -60,7 +58,7 @@ public class GeneralOptionsPage : BaseOptionPage, IConfigControl
 	private void InitializeComponent()
 	{
 		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GeneralOptionsPage));
-		this.ceConnectOnStartup = new DevExpress.XtraEditors.CheckEdit();
+		this.ceShowWizardOnStartup = new DevExpress.XtraEditors.CheckEdit();
 		this.ceShowStartWizardPage = new DevExpress.XtraEditors.CheckEdit();
 		this.ceShowFinishWizardPage = new DevExpress.XtraEditors.CheckEdit();
 		this.ceDontRemoveMissingServersFromBaseline = new DevExpress.XtraEditors.CheckEdit();
@@ -68,18 +66,18 @@ public class GeneralOptionsPage : BaseOptionPage, IConfigControl
 		this.labelControl2 = new DevExpress.XtraEditors.LabelControl();
 		this.labelControl3 = new DevExpress.XtraEditors.LabelControl();
 		this.labelControl4 = new DevExpress.XtraEditors.LabelControl();
-		((System.ComponentModel.ISupportInitialize)(this.ceConnectOnStartup.Properties)).BeginInit();
+		((System.ComponentModel.ISupportInitialize)(this.ceShowWizardOnStartup.Properties)).BeginInit();
 		((System.ComponentModel.ISupportInitialize)(this.ceShowStartWizardPage.Properties)).BeginInit();
 		((System.ComponentModel.ISupportInitialize)(this.ceShowFinishWizardPage.Properties)).BeginInit();
 		((System.ComponentModel.ISupportInitialize)(this.ceDontRemoveMissingServersFromBaseline.Properties)).BeginInit();
 		this.SuspendLayout();
 		// 
-		// ceConnectOnStartup
+		// ceShowWizardOnStartup
 		// 
-		resources.ApplyResources(this.ceConnectOnStartup, "ceConnectOnStartup");
-		this.ceConnectOnStartup.Name = "ceConnectOnStartup";
-		this.ceConnectOnStartup.Properties.AutoWidth = true;
-		this.ceConnectOnStartup.Properties.Caption = resources.GetString("ceConnectOnStartup.Properties.Caption");
+		resources.ApplyResources(this.ceShowWizardOnStartup, "ceShowWizardOnStartup");
+		this.ceShowWizardOnStartup.Name = "ceShowWizardOnStartup";
+		this.ceShowWizardOnStartup.Properties.AutoWidth = true;
+		this.ceShowWizardOnStartup.Properties.Caption = resources.GetString("ceShowWizardOnStartup.Properties.Caption");
 		// 
 		// ceShowStartWizardPage
 		// 
@@ -135,9 +133,9 @@ public class GeneralOptionsPage : BaseOptionPage, IConfigControl
 		this.Controls.Add(this.ceDontRemoveMissingServersFromBaseline);
 		this.Controls.Add(this.ceShowFinishWizardPage);
 		this.Controls.Add(this.ceShowStartWizardPage);
-		this.Controls.Add(this.ceConnectOnStartup);
+		this.Controls.Add(this.ceShowWizardOnStartup);
 		this.Name = "GeneralOptionsPage";
-		this.Controls.SetChildIndex(this.ceConnectOnStartup, 0);
+		this.Controls.SetChildIndex(this.ceShowWizardOnStartup, 0);
 		this.Controls.SetChildIndex(this.ceShowStartWizardPage, 0);
 		this.Controls.SetChildIndex(this.ceShowFinishWizardPage, 0);
 		this.Controls.SetChildIndex(this.ceDontRemoveMissingServersFromBaseline, 0);
@@ -145,7 +143,7 @@ public class GeneralOptionsPage : BaseOptionPage, IConfigControl
 		this.Controls.SetChildIndex(this.labelControl2, 0);
 		this.Controls.SetChildIndex(this.labelControl4, 0);
 		this.Controls.SetChildIndex(this.labelControl3, 0);
-		((System.ComponentModel.ISupportInitialize)(this.ceConnectOnStartup.Properties)).EndInit();
+		((System.ComponentModel.ISupportInitialize)(this.ceShowWizardOnStartup.Properties)).EndInit();
 		((System.ComponentModel.ISupportInitialize)(this.ceShowStartWizardPage.Properties)).EndInit();
 		((System.ComponentModel.ISupportInitialize)(this.ceShowFinishWizardPage.Properties)).EndInit();
 		((System.ComponentModel.ISupportInitialize)(this.ceDontRemoveMissingServersFromBaseline.Properties)).EndInit();
@@ -181,7 +179,7 @@ public class GeneralOptionsPage : BaseOptionPage, IConfigControl
 	/// </summary>
 	public void SaveConfig()
 	{
-		Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.ShowWizardOnStartup = this.ceConnectOnStartup.Checked;
+		Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.ShowWizardOnStartup = this.ceShowWizardOnStartup.Checked;
 		Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.ShowFinishWizardPage = this.ceShowFinishWizardPage.Checked;
 		Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.ShowWelcomeWizardPage = this.ceShowStartWizardPage.Checked;
 		Quest.ServerDiscovery.Engine.Configuration.DiscoveryOptions.Instance.DontRemoveMissingServersFromBaseline = this.ceDontRemoveMissingServersFromBaseline.Checked;
@@ -196,7 +194,7 @@ public class GeneralOptionsPage : BaseOptionPage, IConfigControl
 	/// </summary>
 	protected override void RestoreDefault()
 	{
-		this.ceConnectOnStartup.Checked = true;
+		this.ceShowWizardOnStartup.Checked = true;
 		this.ceShowFinishWizardPage.Checked = true;
 		this.ceShowStartWizardPage.Checked = true;
 		this.ceDontRemoveMissingServersFromBaseline.Checked = false;
